@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public class AnimatedUV : MonoBehaviour
+{
+    public bool canScroll;
+    public float scrollSpeed = .5f;
+    public bool u;
+    public bool v;
+    public virtual void Update()
+    {
+        bool flag = true;
+        // Wraps into [0,1). For example, time 3 and speed .5 give 0.5.
+        var offset = Time.time * scrollSpeed % 1;
+        if (canScroll == flag)
+        {
+            // If neither u nor v is set, the offset is left unchanged.
+            if (u == flag && v == flag)
+                this.renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, offset));
+            else if (u == flag)
+                this.renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
+            else if (v == flag)
+                this.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, offset));
+        }
+    }
+}

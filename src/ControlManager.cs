@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public class ControlManager : MonoBehaviour
+{
+    public OpenDiveSensor DurovisPlugin;
+    public MouseLook MouseLookPlugin;
+    public virtual void Start()
+    {
+        bool flag = true;
+        // Exactly one look source is enabled: mouse in the editor, the Dive sensor on the device.
+        if (Application.isEditor == flag)
+        {
+            DurovisPlugin.enabled = false;
+            MouseLookPlugin.enabled = true;
+        }
+        else
+        {
+            DurovisPlugin.enabled = true;
+            MouseLookPlugin.enabled = false;
+        }
+    }
+
+    public virtual void Update()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum FadeOutOnly {
+	/// <summary>
+	/// Out-only white fade, yet In remains a value.
+	/// </summary>
+	In,
+	Out,
+}

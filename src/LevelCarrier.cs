@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public class LevelCarrier : MonoBehaviour
+{
+    public string gameInputType;
+    public virtual void Awake()
+    {
+        // Survives scene loads so gameInputType reaches the game scene.
+        UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
+    }
+}

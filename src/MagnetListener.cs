@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.CompilerServices;
+using Boo.Lang.Runtime;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public class MagnetListener : MagnetSensor.OnCardboardTriggerListener
+{
+    public SwivelCannonControl recieverScript;
+    public MagnetListener()
+    {
+    }
+
+    public override void Start()
+    {
+        // Enabling the compass turns on the magnetometer the trigger reads.
+        Input.compass.enabled = true;
+    }
+
+    public override void onCardboardTrigger()
+    {
+        // The argument is ignored by FireTheCannon.
+        recieverScript.FireTheCannon((object)0);
+        Debug.Log("Fire");
+    }
+}
