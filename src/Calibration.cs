@@ -23,7 +23,7 @@ public class Calibration : MonoBehaviour
             levelCarrierObject.gameInputType = "magnet";
         else if (RuntimeServices.EqualityOperator(input, "screen"))
             levelCarrierObject.gameInputType = "screen";
-        Application.LoadLevel("SwivelGun_LogRideEdition");
+        Application.LoadLevel("05_SwivelGun_LogRideEdition");
     }
 
     public virtual void ReCenterCamera()
