@@ -9,14 +9,7 @@ using UnityEngine;
 Host.Start(args.Length > 0 ? Enum.Parse<RuntimePlatform>(args[0], true) : RuntimePlatform.Android, "01_Splash");
 for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
 {
-    try
-    {
-        Host.Command(line);
-    }
-    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
-    {
-        Console.WriteLine("bad command: " + line);
-    }
+    Host.Command(line);
     Console.WriteLine(Host.Report());
 }
 

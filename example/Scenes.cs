@@ -32,6 +32,7 @@ public static class Scenes
         var control = rotator.AddComponent<ControlManager>();
         control.DurovisPlugin = camera.AddComponent<OpenDiveSensor>();
         control.MouseLookPlugin = camera.AddComponent<MouseLook>();
+        control.MouseLookPlugin.enabled = false;
         var calibration = Make("Calibration").AddComponent<Calibration>();
         calibration.levelCarrierObject = carrier;
         calibration.OpenDiveSensorScript = control.DurovisPlugin;
