@@ -26,7 +26,7 @@ public class Object
 
     public static void DestroyObject(Object obj) => Destroy(obj);
 
-    public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).keep = true;
+    public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keep = true;
 
     public static T[] FindObjectsOfType<T>() where T : Component => Engine.All<T>().ToArray();
 
