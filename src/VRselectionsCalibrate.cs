@@ -37,6 +37,7 @@ public class VRselectionsCalibrate : MonoBehaviour {
 				if (hit.collider.gameObject.tag == "VRnullbuttons" && isHolding == N) {
 					print("stopping timer");
 					StopCoroutine("SelectionTimer");
+					iTween.Stop(this.gameObject, "value");
 					isHolding = false;
 					UnSelectLastItem();
 				}

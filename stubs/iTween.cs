@@ -1,6 +1,7 @@
 // Stand-in for the iTween library: RotateTo (keys z, time, islocal) turns the object's local z angle
 // the shorter way, ValueTo (keys from, to, time, onupdate) sends the value to the object's onupdate
-// method each frame; both linear over time. A new tween of one kind replaces the one running.
+// method each frame; both linear over time. A new tween of one kind replaces the one running, and
+// Stop (target, type) ends that kind's tweens on the object.
 using System;
 using System.Collections;
 using System.Linq;
@@ -24,6 +25,16 @@ public class iTween : MonoBehaviour
         tween.from = Convert.ToSingle(args["from"]);
         tween.to = Convert.ToSingle(args["to"]);
         tween.onupdate = (string)args["onupdate"];
+    }
+
+    public static void Stop(GameObject target, string type)
+    {
+        foreach (var tween in target.components.OfType<iTween>().Where(t => t.kind == type).ToList())
+        {
+            tween.kind = null;
+            tween.enabled = false;
+            Destroy(tween);
+        }
     }
 
     static iTween Begin(GameObject target, string kind, Hashtable args)

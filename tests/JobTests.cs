@@ -90,6 +90,7 @@ public class JobTests
         Assert.Same(tap.iconDefault, tap.iconDisplay.renderer.material.mainTexture);
         Assert.NotNull(GameObject.Find("Crosshair"));
         Assert.Equal(-100, select.timerModule.transform.position.y);
+        Assert.InRange(select.timerBar.renderer.material.GetFloat("_Cutoff"), .4f, .6f);
         Assert.Null(select.levelCarrierScript.gameInputType);
 
         var main = Game();
