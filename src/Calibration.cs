@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine;
 [Serializable]
 public class Calibration : MonoBehaviour
@@ -19,9 +17,9 @@ public class Calibration : MonoBehaviour
     public virtual void LoadNextLevel(object input)
     {
         // Any other input leaves gameInputType unchanged, but the level still loads.
-        if (RuntimeServices.EqualityOperator(input, "magnet"))
+        if (object.Equals(input, "magnet"))
             levelCarrierObject.gameInputType = "magnet";
-        else if (RuntimeServices.EqualityOperator(input, "screen"))
+        else if (object.Equals(input, "screen"))
             levelCarrierObject.gameInputType = "screen";
         Application.LoadLevel("05_SwivelGun_LogRideEdition");
     }

@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine;
 [Serializable]
 public class FPS : MonoBehaviour
@@ -53,7 +51,7 @@ public class FPS : MonoBehaviour
         w = Screen.width - 100;
         int h;
         h = 10;
-        GUI.Label(new Rect(w, h, 100f, 100f), RuntimeServices.op_Addition("fps: ", fps));
+        GUI.Label(new Rect(w, h, 100f, 100f), "fps: " + fps);
     }
 
     [Serializable]

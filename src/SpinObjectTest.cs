@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine;
 /// <summary>
 /// Has no fields or methods, so attaching it adds no behaviour.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine;
 [Serializable]
 public class SwivelCannonControl : MonoBehaviour

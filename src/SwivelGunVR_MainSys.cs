@@ -139,10 +139,10 @@ public class SwivelGunVR_MainSys : MonoBehaviour
         // "Score" was never saved, so any positive first score becomes the record.
         if (score > savedScore)
         {
-            scoreDisplay.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(score.ToString(), " - High Score!");
+            scoreDisplay.text = score + " - High Score!";
             PlayerPrefs.SetInt("Score", score);
         }
-        else scoreDisplay.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(score.ToString(), " - Try again.");
+        else scoreDisplay.text = score + " - Try again.";
         isRunning = false;
         // The result stays on screen for 6 seconds before the start screen is rebuilt.
         yield return new WaitForSeconds(6);
