@@ -10,17 +10,16 @@ public class AnimatedUV : MonoBehaviour
     public bool v;
     public virtual void Update()
     {
-        bool flag = true;
         // Wraps into [0,1). For example, time 3 and speed .5 give 0.5.
         var offset = Time.time * scrollSpeed % 1;
-        if (canScroll == flag)
+        if (canScroll)
         {
             // If neither u nor v is set, the offset is left unchanged.
-            if (u == flag && v == flag)
+            if (u && v)
                 this.renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, offset));
-            else if (u == flag)
+            else if (u)
                 this.renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, 0));
-            else if (v == flag)
+            else if (v)
                 this.renderer.material.SetTextureOffset("_MainTex", new Vector2(0, offset));
         }
     }

@@ -8,9 +8,8 @@ public class ControlManager : MonoBehaviour
     public MouseLook MouseLookPlugin;
     public virtual void Start()
     {
-        bool flag = true;
         // Exactly one look source is enabled: mouse in the editor, the Dive sensor on the device.
-        if (Application.isEditor == flag)
+        if (Application.isEditor)
         {
             DurovisPlugin.enabled = false;
             MouseLookPlugin.enabled = true;

@@ -34,8 +34,7 @@ public class SwivelCannonControl : MonoBehaviour
     /// </summary>
     public virtual void FireTheCannon(object inputnull)
     {
-        bool flag = true;
-        if (isCannonReady == flag && canFire == flag)
+        if (isCannonReady && canFire)
         {
             // Cleared before spawning, so a second call in the same frame cannot fire.
             // FireResetTimer restores it after reloadTime.

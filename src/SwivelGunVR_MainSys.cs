@@ -37,8 +37,7 @@ public class SwivelGunVR_MainSys : MonoBehaviour
 
     public virtual void Start()
     {
-        bool b = true;
-        if (Application.isEditor != b)
+        if (!Application.isEditor)
         {
             mouseLookScript.enabled = false;
             if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
@@ -82,14 +81,13 @@ public class SwivelGunVR_MainSys : MonoBehaviour
 
     public virtual IEnumerator SetUpGame()
     {
-        bool b = true;
         isRunning = false;
         // Only one barrel set exists at a time. The old one is removed before a new one is spawned
         // after the wait.
         if (currentBarrelSet != null) Destroy(currentBarrelSet);
         scoreToBeatDisplay.text = PlayerPrefs.GetInt("Score").ToString();
         yield return new WaitForSeconds(1);
-        if (Application.isEditor != b) OpenDiveSensorScript.enabled = true;
+        if (!Application.isEditor) OpenDiveSensorScript.enabled = true;
         navigationRig.SetActive(true);
         currentBarrelSet = (GameObject) Instantiate(PlatformsSet_00, platformSpawn.transform.position, platformSpawn.transform.rotation);
         swivelCannonControlScript.isCannonReady = false;
@@ -176,10 +174,9 @@ public class SwivelGunVR_MainSys : MonoBehaviour
 
     public virtual void AddToScore()
     {
-        bool b = true;
         // Hits are counted only while a ride is running, so the final result cannot change after
         // EndRide.
-        if (isRunning == b)
+        if (isRunning)
         {
             score += 1;
             audio.Play();

@@ -14,7 +14,6 @@ public class VRselections : MonoBehaviour {
 	public virtual void Start() {
 	}
 	public virtual void Update() {
-		var N = true;
 		var ray = new Ray(cameraRig.transform.position, cameraRig.transform.forward);
 		var hit = new RaycastHit();
 		int layerMask = 0x100;
@@ -34,7 +33,7 @@ public class VRselections : MonoBehaviour {
 			else {
 				// Only a VRnullbuttons hit cancels the timer; hitting nothing, or any other tag,
 				// leaves it running.
-				if (hit.collider.gameObject.tag == "VRnullbuttons" && isHolding == N) {
+				if (hit.collider.gameObject.tag == "VRnullbuttons" && isHolding) {
 					print("stopping timer");
 					StopCoroutine("SelectionTimer");
 					isHolding = false;

@@ -19,7 +19,6 @@ public class VRselectionsCalibrate : MonoBehaviour {
 	public virtual void Start() {
 	}
 	public virtual void Update() {
-		var N = true;
 		var ray = new Ray(cameraRig.transform.position, cameraRig.transform.forward);
 		var hit = new RaycastHit();
 		int layerMask = 0x100;
@@ -34,7 +33,7 @@ public class VRselectionsCalibrate : MonoBehaviour {
 				}
 			}
 			else {
-				if (hit.collider.gameObject.tag == "VRnullbuttons" && isHolding == N) {
+				if (hit.collider.gameObject.tag == "VRnullbuttons" && isHolding) {
 					print("stopping timer");
 					StopCoroutine("SelectionTimer");
 					iTween.Stop(this.gameObject, "value");
