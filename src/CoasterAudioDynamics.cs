@@ -7,9 +7,8 @@ public class CoasterAudioDynamics : MonoBehaviour
     public float audioClipSpeed = 10;
     public virtual void Update()
     {
-        float pitch;
         // Speed 5 with audioClipSpeed 10 gives pitch 0.5. When stopped, pitch is clamped to 0.1.
-        pitch = this.rigidbody.velocity.magnitude / audioClipSpeed;
+        var pitch = this.rigidbody.velocity.magnitude / audioClipSpeed;
         this.audio.pitch = Mathf.Clamp(pitch, .1f, 4);
     }
 }

@@ -16,7 +16,7 @@ public class FPS : MonoBehaviour
         if (PerSecond == option.PerSecond)
         {
             sec += Time.deltaTime;
-            if (!(sec < 1))
+            if (sec >= 1)
             {
                 sec = 0;
                 fps = fpsCount;
@@ -25,7 +25,7 @@ public class FPS : MonoBehaviour
 
             fpsCount++;
         }
-        else if (!(lastTime < duration))
+        else if (lastTime >= duration)
         {
             fpsCount = 0;
             sec = 0;
@@ -46,12 +46,8 @@ public class FPS : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        int w;
         // Anchors the label 100 pixels from the right edge.
-        w = Screen.width - 100;
-        int h;
-        h = 10;
-        GUI.Label(new Rect(w, h, 100f, 100f), "fps: " + fps);
+        GUI.Label(new Rect(Screen.width - 100, 10, 100f, 100f), "fps: " + fps);
     }
 
     [Serializable]

@@ -18,7 +18,7 @@ public class MagnetListener : MagnetSensor.OnCardboardTriggerListener
     public override void onCardboardTrigger()
     {
         // The argument is ignored by FireTheCannon.
-        recieverScript.FireTheCannon((object)0);
+        recieverScript.FireTheCannon(0);
         Debug.Log("Fire");
     }
 }

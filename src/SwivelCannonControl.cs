@@ -40,9 +40,7 @@ public class SwivelCannonControl : MonoBehaviour
             // FireResetTimer restores it after reloadTime.
             canFire = false;
             StartCoroutine_Auto(FireResetTimer());
-            Rigidbody newObject;
-            newObject = null;
-            newObject = (Rigidbody)UnityEngine.Object.Instantiate(projectile, cannonFirePoint.transform.position, cannonFirePoint.transform.rotation);
+            var newObject = (Rigidbody)UnityEngine.Object.Instantiate(projectile, cannonFirePoint.transform.position, cannonFirePoint.transform.rotation);
             // Speed equals cannonPower along the fire point's forward axis in world space.
             newObject.velocity = cannonFirePoint.transform.TransformDirection(Vector3.forward * cannonPower);
         }

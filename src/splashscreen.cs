@@ -35,13 +35,10 @@ public class splashscreen : MonoBehaviour
         while (i < 1f)
         {
             i += step * Time.deltaTime;
-            float a;
-            Color e;
+            var color = guiObject.color;
             // Peak alpha is 0.5, not 1.
-            a = Mathf.Lerp(start, end, i) * .5f;
-            e = guiObject.color;
-            e.a = a;
-            guiObject.color = e;
+            color.a = Mathf.Lerp(start, end, i) * .5f;
+            guiObject.color = color;
             yield return null;
         }
     }

@@ -31,13 +31,10 @@ public class splashscreen1 : MonoBehaviour
         while (i < 1f)
         {
             i += step * Time.deltaTime;
-            float a;
-            Color e;
+            var color = guiObject.color;
             // Alpha here never exceeds 0.5. The first fade-out frame drops it from 1 to about 0.5.
-            a = Mathf.Lerp(start, end, i) * .5f;
-            e = guiObject.color;
-            e.a = a;
-            guiObject.color = e;
+            color.a = Mathf.Lerp(start, end, i) * .5f;
+            guiObject.color = color;
             yield return null;
         }
     }
