@@ -94,7 +94,7 @@ public class SwivelGunVR_MainSys : MonoBehaviour
         StartCoroutine_Auto(RunLogoFade());
         VRplayer.transform.position = homePosition.position;
         VRplayer.transform.rotation = homePosition.rotation;
-        Vector3 newRotation = new Vector3(0, 0, 0);
+        Vector3 newRotation = Vector3.zero;
         // localRotation is a struct copy, so it must be written back for the change to apply.
         var localRotation = VRrotationObject.transform.localRotation;
         localRotation.eulerAngles = newRotation;

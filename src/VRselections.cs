@@ -57,34 +57,34 @@ public class VRselections : MonoBehaviour {
 		var ObjScript = (item.GetComponent("VRtap") as VRtap);
 		ObjScript.showHighlight = true;
 		// The wheel angle per button hints which option is filling: ride -90, about -180, help 90.
-		if ((item.name == "RideButton")) {
+		if (item.name == "RideButton") {
 			iTween.RotateTo(shipsWheel, new Hashtable { {"z", -90}, {"time", 3}, {"islocal", true} });
 		}
 		else {
-			if ((item.name == "AboutButton")) {
+			if (item.name == "AboutButton") {
 				iTween.RotateTo(shipsWheel, new Hashtable { {"z", -180}, {"time", 3}, {"islocal", true} });
 			}
 			else {
-				if ((item.name == "HelpButton")) {
+				if (item.name == "HelpButton") {
 					iTween.RotateTo(shipsWheel, new Hashtable { {"z", 90}, {"time", 3}, {"islocal", true} });
 				}
 			}
 		}
 		// Gaze must stay off any VRnullbuttons collider for two seconds before the action fires.
 		yield return new WaitForSeconds(2);
-		if ((item.name == "RideButton")) {
+		if (item.name == "RideButton") {
 			// The handler must exist on this object or a parent, since SendMessageUpwards searches
 			// only upward.
 			SendMessageUpwards("StartRide");
 			print("START RIDE!");
 		}
 		else {
-			if ((item.name == "AboutButton")) {
+			if (item.name == "AboutButton") {
 				SendMessageUpwards("ShowAbout");
 				print("SHOW ABOUT");
 			}
 			else {
-				if ((item.name == "HelpButton")) {
+				if (item.name == "HelpButton") {
 					SendMessageUpwards("ShowHelp");
 					print("SHOW HELP");
 				}

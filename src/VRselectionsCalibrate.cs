@@ -72,7 +72,7 @@ public class VRselectionsCalibrate : MonoBehaviour {
 		// Drives timerValueCallback from 0 to 1 over holdTime, in step with the wait below.
 		iTween.ValueTo(this.gameObject, new Hashtable { {"from", 0}, {"to", 1}, {"time", holdTime}, {"onupdate", "timerValueCallback"} });
 		yield return new WaitForSeconds(holdTime);
-		if ((item.name == "Button_Screen")) {
+		if (item.name == "Button_Screen") {
 			levelCarrierScript.gameInputType = "screen";
 			ObjScript.Activate();
 			audio.Play();
@@ -83,7 +83,7 @@ public class VRselectionsCalibrate : MonoBehaviour {
 			Application.LoadLevel("05_SwivelGun_LogRideEdition");
 		}
 		else {
-			if ((item.name == "Button_Magnetic")) {
+			if (item.name == "Button_Magnetic") {
 				levelCarrierScript.gameInputType = "magnet";
 				ObjScript.Activate();
 				audio.Play();
