@@ -201,7 +201,7 @@ public class SwivelGunVR_MainSys : MonoBehaviour
         yield return StartCoroutine_Auto(FadeGUITexture(crosshair, fadeTime, Fade.In));
     }
 
-    public virtual IEnumerator FadeGUITexture(GUITexture MainLogo, float timer, Fade fadeType)
+    public virtual IEnumerator FadeGUITexture(GUITexture guiObject, float timer, Fade fadeType)
     {
         float start = fadeType != Fade.In ? 1f : 0;
         float end = fadeType != Fade.In ? 0 : 1f;
@@ -213,12 +213,12 @@ public class SwivelGunVR_MainSys : MonoBehaviour
         while (i < 1f)
         {
             i += step * Time.deltaTime;
-            var color = MainLogo.color;
+            var color = guiObject.color;
             // Full strength is alpha 0.5, not 1: a fade in ends at 0.5 and a fade out starts from
             // 0.5. Mathf.Lerp clamps i, so any overshoot past 1 on the last frame still lands
             // exactly on the end value.
             color.a = Mathf.Lerp(start, end, i) * 0.5f;
-            MainLogo.color = color;
+            guiObject.color = color;
             yield return null;
         }
     }
